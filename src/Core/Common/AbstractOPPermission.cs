@@ -146,7 +146,7 @@ namespace Evrerel.Core.Common
         {
             get
             {
-                if (UserPermissions == null)
+                if (UserPermissions == null || User == null)
                     return 0;
                 // Admins get all 31 bits, but CanDo still applies the computer check.
                 if (User.IsInRole("admin"))

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Microsoft.EntityFrameworkCore;
 using Evrerel.Core.Menu;
 using Evrerel.Core.Models;
@@ -80,6 +82,30 @@ namespace Evrerel.Core.Common
 
         #endregion
 
+        public List<MenuPermission> GetMenus(string? systemId, string? lang, string userId)
+        {
+            // 用户本人的权限与所属用户组的权限按位合并
+            var groupIds = SystemGroupUsers.Where(f => f.UserId == userId).Select(s => s.SystemGroupId);
+            var rights = UserOpPermissions.Where(f => f.UserId == userId).Select(s => new { s.LeftMenuId, s.Permission })
+                .Concat(SystemGroupPermissions.Where(f => groupIds.Contains(f.SystemGroupId)).Select(s => new { s.LeftMenuId, s.Permission }))
+                .ToList();
+            var names = MultiLanguages.Where(f => f.Language == lang).ToList();
 
+            return Menus.Where(f => f.SystemCatalogId == systemId).AsEnumerable()
+                .Select(s => new MenuPermission()
+                {
+                    Id = s.Id,
+                    Code = s.Code,
+                    Name = names.FirstOrDefault(f => f.LeftMenuId == s.Id)?.Name ?? s.Name,
+                    Path = s.Path,
+                    Icon = s.Icon,
+                    PageIndex = s.PageIndex,
+                    ParentMenuId = s.ParentMenuId,
+                    SystemCatalogId = s.SystemCatalogId,
+                    IsLeaf = s.IsLeaf,
+                    LimitComputer = s.LimitComputer,
+                    Permission = rights.Where(f => f.LeftMenuId == s.Id).Aggregate(0, (p, r) => p | r.Permission)
+                }).ToList();
+        }
     }
 }

@@ -1,0 +1,20 @@
+namespace Evrerel.Core.Models
+{
+    /// <summary>
+    /// 用户持有的一个菜单及其操作权限, Id 为菜单的 Id
+    /// </summary>
+    public class MenuPermission
+    {
+        public string Id { get; set; }
+        public string? Code { get; set; }
+        public string? Name { get; set; }
+        public string? Path { get; set; }
+        public string? Icon { get; set; }
+        public int PageIndex { get; set; }
+        public string? ParentMenuId { get; set; }
+        public string? SystemCatalogId { get; set; }
+        public bool IsLeaf { get; set; }
+        public int Permission { get; set; }
+        public bool LimitComputer { get; set; }
+    }
+}
