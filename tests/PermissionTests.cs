@@ -4,6 +4,7 @@ using Evrerel.Core.Common;
 using Evrerel.Core.Menu;
 using Evrerel.Core.Models;
 using Example;
+using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
@@ -82,6 +83,11 @@ public class PermissionTests
         Assert.False(db.Request("Home.Secure", "u1").CanRead);
         db.Change(d => d.MenuComputerWhiteList.Add(new MenuComputerWhiteList { Id = "w2", LeftMenuId = "m4", ComputerName = name }));
         Assert.True(db.Request("Home.Secure", "u1").CanRead);
+
+        // 192.0.2.1 (TEST-NET-1) has no reverse DNS record: the page is refused, not failed.
+        var unnamed = db.Request("Home.Secure", "u1");
+        db.Services.GetRequiredService<IHttpContextAccessor>().HttpContext!.Connection.RemoteIpAddress = IPAddress.Parse("192.0.2.1");
+        Assert.False(unnamed.CanRead);
     }
 
     [Fact]

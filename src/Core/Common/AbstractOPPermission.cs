@@ -44,16 +44,15 @@ namespace Evrerel.Core.Common
         /// </summary>
         public  void ResetCache()
         {
-            // Cancels only a live token, then swaps in a fresh one so entries cached after the
-            // reset attach to the new token.
-            if (ResetCacheToken != null && !ResetCacheToken.IsCancellationRequested &&
-                ResetCacheToken.Token.CanBeCanceled)
+            // Swaps in a fresh token first, so entries cached after the reset attach to the new
+            // token and each old token is cancelled by one reset only; then cancels it if live.
+            var old = Interlocked.Exchange(ref AbstractOPPermission.ResetCacheToken, new CancellationTokenSource());
+            if (old != null && !old.IsCancellationRequested &&
+                old.Token.CanBeCanceled)
             {
-                ResetCacheToken.Cancel();
-                ResetCacheToken.Dispose();
+                old.Cancel();
+                old.Dispose();
             }
-
-            AbstractOPPermission.ResetCacheToken = new CancellationTokenSource();
         }
         /// <summary>
         /// 重置指定用户缓存

@@ -11,7 +11,16 @@ namespace Evrerel.Core.Common
             // Parse throws on a null or malformed address, so callers need a real remote address.
             IPAddress myIP = IPAddress.Parse(IP);
 
-            IPHostEntry GetIPHost = Dns.GetHostEntry(myIP);
+            IPHostEntry GetIPHost;
+            try
+            {
+                GetIPHost = Dns.GetHostEntry(myIP);
+            }
+            catch (SocketException)
+            {
+                //无反向解析记录时名称为空
+                return string.Empty;
+            }
 
             string hostName = GetIPHost.HostName.ToString();
 
