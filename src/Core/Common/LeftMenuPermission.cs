@@ -113,8 +113,8 @@ namespace Evrerel.Core.Common
                     string computerName = NetTools.DetermineCompName(ip);//电脑名称
                     // An empty name, meaning the lookup was not confirmed, never matches the
                     // whitelist.
-                    var black = !string.IsNullOrEmpty(computerName) && _db.MenuComputerWhiteList.Any(f => f.ComputerName == computerName && f.LeftMenuId == res.Id);
-                    if (black)
+                    var whiteListed = !string.IsNullOrEmpty(computerName) && _db.MenuComputerWhiteList.Any(f => f.ComputerName == computerName && f.LeftMenuId == res.Id);
+                    if (whiteListed)
                         return true;
                     else
                         return false;
