@@ -11,10 +11,10 @@ namespace Evrerel.Core.Common
             // Parse throws on a null or malformed address, so callers need a real remote address.
             IPAddress myIP = IPAddress.Parse(IP);
 
-            IPHostEntry GetIPHost;
+            IPHostEntry ipHost;
             try
             {
-                GetIPHost = Dns.GetHostEntry(myIP);
+                ipHost = Dns.GetHostEntry(myIP);
             }
             catch (SocketException)
             {
@@ -22,7 +22,7 @@ namespace Evrerel.Core.Common
                 return string.Empty;
             }
 
-            string hostName = GetIPHost.HostName.ToString();
+            string hostName = ipHost.HostName;
 
             //名称需正向解析回同一地址才认可
             return ResolvesTo(hostName, myIP) ? hostName : string.Empty;
