@@ -241,7 +241,6 @@ namespace Evrerel.Core.Common
 
         public IEnumerable<MenuView> GetUserMenus(string pageCode)
         {
-            var list = UserPermissions;
             return (from s in UserPermissions
                     select new MenuView()
                     {
