@@ -67,7 +67,7 @@ namespace Evrerel
         {
             // The result serves only as a view value; permission checks use the code built from
             // the fields set above.
-            return string.Format(ControllerName + "." + ActionName);
+            return ControllerName + "." + ActionName;
         }
     }
 }
